@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace ZENLEREX.Win.UserControl
+{
+	public class XPButton : Button
+	{
+	}
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+using ZENLEREX.Client.PM;
+using ZENLEREX.Win.Common;
+using ZENLEREX.Win.UserControl;
+
+namespace ZENLEREX.Client.Tests
+{
+	public class PM_CopyDataTests : IDisposable
+	{
+		private int messages;
+		private Timer closer = new Timer();
+
+		// Opens the window on a fresh copy of the data file (or on dataFile as given); a timer closes and counts its messages.
+		private PM_CopyData Open(string dataFile)
+		{
+			ZENLEREXWebService.DataFile = dataFile;
+			closer.Interval = 50;
+			closer.Tick += delegate
+			{
+				foreach (Form form in new ArrayList(Application.OpenForms))
+				{
+					if (form.Text == StaticVariable.MessageBoxTitle)
+					{
+						form.Close();
+						messages++;
+					}
+				}
+			};
+			closer.Start();
+			PM_CopyData window = new PM_CopyData();
+			window.Show();
+			return window;
+		}
+
+		public void Dispose()
+		{
+			closer.Stop();
+		}
+
+		private static string FreshData()
+		{
+			string file = Path.GetTempFileName();
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PM.xml"), file, true);
+			return file;
+		}
+
+		private static void Click(PM_CopyData window, string button)
+		{
+			((Button)window.FindControl(button)).PerformClick();
+		}
+
+		[Fact]
+		public void OpeningListsTheCategoriesAndThePeriod()
+		{
+			PM_CopyData window = Open(FreshData());
+			GridInput grid = (GridInput)window.FindControl("Grid");
+			Assert.Equal(0, messages);
+			Assert.Equal(3, grid.Rows.Count);
+			Assert.Equal("03", grid[3, "SortCode"]);
+			Assert.Equal(false, grid[1, "Select"]);
+			Assert.Equal("会计期间:2026年12月", window.FindControl("YearPeriod").Text);
+		}
+
+		[Fact]
+		public void AllSelectTicksEveryRowAndAllClearUnticksThem()
+		{
+			PM_CopyData window = Open(FreshData());
+			GridInput grid = (GridInput)window.FindControl("Grid");
+			Click(window, "AllSelectButton");
+			for (int row = 1; row <= 3; row++)
+			{
+				Assert.Equal(true, grid[row, "Select"]);
+			}
+			Click(window, "AllClearButton");
+			for (int row = 1; row <= 3; row++)
+			{
+				Assert.Equal(false, grid[row, "Select"]);
+			}
+		}
+
+		[Fact]
+		public void OpeningWithoutTheDataFileShowsTheServersMessage()
+		{
+			PM_CopyData window = Open(Path.Combine(Path.GetTempPath(), "missing-PM.xml"));
+			Assert.Equal(1, messages);
+			Assert.Equal(0, ((GridInput)window.FindControl("Grid")).Rows.Count);
+		}
+	}
+}
