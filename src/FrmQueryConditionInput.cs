@@ -21,7 +21,6 @@ namespace ZENLEREX.Win.Frm
 		{
 			this.OkButton = new XPButton();
 			this.DefaultButton = new XPButton();
-			this.OkButton.Location = new Point(this.ClientSize.Width - 88, this.ClientSize.Height - 31);
 			this.OkButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			this.Controls.Add(this.OkButton);
 			this.Controls.Add(this.DefaultButton);
@@ -29,6 +28,7 @@ namespace ZENLEREX.Win.Frm
 
 		protected override void OnLoad(EventArgs e)
 		{
+			this.OkButton.Location = new Point(this.ClientSize.Width - 88, this.ClientSize.Height - 31);
 			DataSet style = new DataSet();
 			style.ReadXml(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Styles"), InputControlsStylesCode + ".xml"));
 			foreach (DataRow row in style.Tables["Control"].Rows)
