@@ -64,7 +64,6 @@ namespace ZENLEREX.Client.PM
 			// 
 			this.OkButton.Name = "OkButton";
 			this.OkButton.Text = "复制";
-			this.OkButton.Visible = false;
 			this.OkButton.Click += new System.EventHandler(this.OkButton_Click);
 			// 
 			// DefaultButton

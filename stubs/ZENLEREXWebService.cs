@@ -1,5 +1,6 @@
-// 应用服务器的替身：不连服务器，在本进程内按 DataFile 所指的数据文件回答 PM_CopyData 的服务功能。
+// 应用服务器的替身：不连服务器，在本进程内按 DataFile 所指的数据文件回答 PM_CopyData 的两个服务功能。
 using System;
+using System.Collections;
 using System.Data;
 using System.IO;
 
@@ -33,6 +34,35 @@ namespace ZENLEREX.Win.Common
 					kjPeriod.TableName = "ReturnTableKjPeriod";
 					outData.Tables.Add(sort);
 					outData.Tables.Add(kjPeriod);
+				}
+				else if (inData.DataSetName == "PM_CopyData_CopyData")
+				{
+					DataTable condition = inData.Tables["CopyCondition"];
+					ArrayList codes = new ArrayList(condition.Select("Name = 'SortCode'")[0]["Value"].ToString().Split(','));
+					string kjyear = condition.Select("Name = 'Kjyear'")[0]["Value"].ToString();
+					string period = condition.Select("Name = 'Period'")[0]["Value"].ToString();
+					//1 月的上一期是上年 12 月
+					string fromKjyear = period == "1" ? (int.Parse(kjyear) - 1).ToString() : kjyear;
+					string fromPeriod = period == "1" ? "12" : (int.Parse(period) - 1).ToString();
+					DataTable data = pm.Tables["Data"];
+					foreach (DataRow row in data.Select())
+					{
+						if (!codes.Contains(row["SortCode"].ToString()))
+						{
+							continue;
+						}
+						if (row["Kjyear"].ToString() == kjyear && row["Period"].ToString() == period)
+						{
+							data.Rows.Remove(row);
+						}
+						else if (row["Kjyear"].ToString() == fromKjyear && row["Period"].ToString() == fromPeriod)
+						{
+							DataRow copy = data.Rows.Add(row.ItemArray);
+							copy["Kjyear"] = kjyear;
+							copy["Period"] = period;
+						}
+					}
+					pm.WriteXml(DataFile);
 				}
 				else
 				{

@@ -90,5 +90,56 @@ namespace ZENLEREX.Client.Tests
 			Assert.Equal(1, messages);
 			Assert.Equal(0, ((GridInput)window.FindControl("Grid")).Rows.Count);
 		}
+
+		private static int CountRows(string dataFile, string sortCode, string period)
+		{
+			DataSet pm = new DataSet();
+			pm.ReadXml(dataFile);
+			int count = 0;
+			foreach (DataRow row in pm.Tables["Data"].Rows)
+			{
+				if (row["SortCode"].ToString() == sortCode && row["Kjyear"].ToString() == "2026" && row["Period"].ToString() == period)
+				{
+					count++;
+				}
+			}
+			return count;
+		}
+
+		[Fact]
+		public void CopyCopiesTheTickedCategoriesIntoTheCurrentPeriod()
+		{
+			string dataFile = FreshData();
+			PM_CopyData window = Open(dataFile);
+			GridInput grid = (GridInput)window.FindControl("Grid");
+			grid[1, "Select"] = 1;
+			grid[2, "Select"] = 1;
+			Click(window, "OkButton");
+			Click(window, "OkButton");
+			Assert.Equal(2, messages);
+			Assert.Equal(2, CountRows(dataFile, "01", "12"));
+			Assert.Equal(1, CountRows(dataFile, "02", "12"));
+			Assert.Equal(0, CountRows(dataFile, "03", "12"));
+			Assert.Equal(2, CountRows(dataFile, "01", "11"));
+		}
+
+		[Fact]
+		public void CopyWithNothingTickedSendsNothing()
+		{
+			string dataFile = FreshData();
+			string before = File.ReadAllText(dataFile);
+			PM_CopyData window = Open(dataFile);
+			Click(window, "OkButton");
+			Assert.Equal(1, messages);
+			Assert.Equal(before, File.ReadAllText(dataFile));
+		}
+
+		[Fact]
+		public void GetStringValueFindsOnlyWholeItems()
+		{
+			Assert.Equal("B", CommonFunction.GetStringValue("B", "A,B", ','));
+			Assert.Equal(string.Empty, CommonFunction.GetStringValue("C", "A,B", ','));
+			Assert.Equal(string.Empty, CommonFunction.GetStringValue("A", "AB,C", ','));
+		}
 	}
 }
