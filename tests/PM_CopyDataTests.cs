@@ -15,7 +15,7 @@ namespace ZENLEREX.Client.Tests
 		private int messages;
 		private Timer closer = new Timer();
 
-		// Opens the window on a fresh copy of the data file (or on dataFile as given); a timer closes and counts its messages.
+		// Opens the window on the data file given; a timer closes and counts the messages it shows.
 		private PM_CopyData Open(string dataFile)
 		{
 			ZENLEREXWebService.DataFile = dataFile;
