@@ -162,35 +162,35 @@ namespace ZENLEREX.Client.PM
 				{
 					// The server request is a name/value table holding the selected codes, the
 					// accounting year and the period, one row each.
-					DataTable RetrunPara = new DataTable("CopyCondition");
-					RetrunPara.Columns.Add("Name");
-					RetrunPara.Columns.Add("Value");
-					RetrunPara.Columns.Add("FieldName");
-					RetrunPara.Columns.Add("DataType");
+					DataTable ReturnPara = new DataTable("CopyCondition");
+					ReturnPara.Columns.Add("Name");
+					ReturnPara.Columns.Add("Value");
+					ReturnPara.Columns.Add("FieldName");
+					ReturnPara.Columns.Add("DataType");
 
-					DataRow drData=RetrunPara.NewRow();
+					DataRow drData=ReturnPara.NewRow();
 					drData["Name"]="SortCode";
 					drData["Value"]=myEntrySelect;
 					drData["FieldName"]="SortCode";
 					drData["DataType"]="0";
-					RetrunPara.Rows.Add(drData);
-					drData=RetrunPara.NewRow();
+					ReturnPara.Rows.Add(drData);
+					drData=ReturnPara.NewRow();
 					drData["Name"]="Kjyear";
 					// Kjyear and Period are the values RefreshGrid read on load; they stay 0 when
 					// the server returned no category rows.
 					drData["Value"]=Kjyear;
 					drData["FieldName"]="Kjyear";
 					drData["DataType"]="0";
-					RetrunPara.Rows.Add(drData);
-					drData=RetrunPara.NewRow();
+					ReturnPara.Rows.Add(drData);
+					drData=ReturnPara.NewRow();
 					drData["Name"]="Period";
 					drData["Value"]=Period;
 					drData["FieldName"]="Period";
 					drData["DataType"]="0";
-					RetrunPara.Rows.Add(drData);
+					ReturnPara.Rows.Add(drData);
 
 					DataSet sendData = new ZENLEREX.Win.Common.AccessDataSet().CreatInDataSet("PM_CopyData_CopyData");
-					sendData.Tables.Add(RetrunPara);
+					sendData.Tables.Add(ReturnPara);
 
 					DataSet backData = null;
 					if(StaticVariable.sZENLEREXWebService.Execute(sendData,ref backData))
